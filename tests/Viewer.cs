@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using Servers;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Runs the program as the start does: the servers stand-in on its ports, serving a copy of
+/// stubs/downloads, and the levels of the start, stepped frame by frame.
+/// </summary>
+public static class Viewer
+{
+    public const string Address = "http://127.0.0.1:8642/";
+    public static readonly string Downloads = Path.Combine(Path.GetTempPath(), "viewer-downloads-" + Environment.ProcessId);
+    public static readonly DownloadServer Server;
+    public static readonly MailSink Mail;
+    static readonly StringWriter output = new StringWriter();
+
+    static Viewer()
+    {
+        CopyFolder(Path.Combine(RepoRoot, "stubs", "downloads"), Downloads);
+        Server = new DownloadServer(Downloads, 8642);
+        Mail = new MailSink(2525);
+        Console.SetOut(output);
+        Example.Levels.Register();
+    }
+
+    public static string RepoRoot
+    {
+        get
+        {
+            string dir = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "Game.csproj"))) dir = Path.GetDirectoryName(dir);
+            return dir;
+        }
+    }
+
+    static void CopyFolder(string from, string to)
+    {
+        if (Directory.Exists(to)) Directory.Delete(to, true);
+        foreach (string dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories)) Directory.CreateDirectory(dir.Replace(from, to));
+        Directory.CreateDirectory(to);
+        foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories)) File.Copy(file, file.Replace(from, to));
+    }
+
+    /// <summary>What the program printed since the last start.</summary>
+    public static string Output { get { return output.ToString(); } }
+
+    /// <summary>A new data folder, for a first start.</summary>
+    public static string NewData()
+    {
+        string data = Path.Combine(Path.GetTempPath(), "viewer-data-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(data);
+        return data;
+    }
+
+    /// <summary>Starts the program on the splash and steps until the viewer has loaded and started.</summary>
+    public static void Start(string data = null, string address = Address)
+    {
+        output.GetStringBuilder().Clear();
+        Assets.ObteNixConfiguration.DOWNLOAD_LOCATION = address;
+        Host.Start(data ?? NewData(), 0);
+        Host.Wait(2.5f);
+    }
+
+    /// <summary>Runs typed commands of the start.</summary>
+    public static void Run(params string[] lines)
+    {
+        foreach (string line in lines) Example.Program.Run(line);
+    }
+
+    public static GameObject Find(string name) { return Host.FindAny(name); }
+    public static T Get<T>(string name) { return Find(name).GetComponent<T>(); }
+    public static string TextOf(string name) { return Get<Text>(name).text; }
+    public static GameObject Scripts { get { return Find("SCRIPTS"); } }
+}
