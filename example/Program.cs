@@ -92,7 +92,7 @@ namespace Example
             GameObject go = Host.FindAny(name);
             if (go == null) { Console.WriteLine(name + ": not in the scene"); return; }
             string text = go.GetComponent<Text>() != null ? go.GetComponent<Text>().text : go.GetComponent<InputField>() != null ? go.GetComponent<InputField>().text : null;
-            Console.WriteLine(name + ": " + (go.activeInHierarchy ? "active" : "inactive") + (text != null ? ", text \"" + text + "\"" : string.Empty));
+            Console.WriteLine(name + ": " + (go.activeSelf ? "active" : "inactive") + (go.activeSelf && !go.activeInHierarchy ? " (under an inactive parent)" : string.Empty) + (text != null ? ", text \"" + text + "\"" : string.Empty));
             string children = string.Join(", ", go.transform.Cast<Transform>().Where(c => c.gameObject.activeSelf).Select(c => c.name));
             if (children.Length > 0) Console.WriteLine("  children: " + children);
             if (go.GetComponent<Collider>() != null && Camera.main != null)

@@ -1,5 +1,5 @@
 // Stand-in for the game's download server: serves the files of one folder over HTTP on 127.0.0.1.
-// A missing file answers 404. Every requested path is kept in Requests.
+// A missing file answers 404. Every requested path is printed and kept in Requests.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,6 +42,7 @@ namespace Servers
                 {
                     context.Response.StatusCode = 404;
                 }
+                Console.WriteLine("GET /" + path + " " + context.Response.StatusCode);
                 context.Response.Close();
             }
         }
