@@ -999,9 +999,9 @@ public class CatalogActivationSystem : MonoBehaviour {
         GameObject.FindWithTag("ObjectContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt(); ;
         objectNavigationText.text = "Obje Kategorileri";
         PlayerPrefs.SetInt("katalogAktiveEdildiMi", 2);
-        // The typed number is stored even for an update, so the field must still hold the active
-        // number or be refilled before this point.
-        PlayerPrefs.SetString("katalogNumaram", catalogNumberInput.text);
+        // The number the bundles came from is stored: the stored one for an update, the typed one
+        // otherwise.
+        PlayerPrefs.SetString("katalogNumaram", katalogdaGuncellemeVar == 2 ? PlayerPrefs.GetString("katalogNumaram") : catalogNumberInput.text);
         Application.LoadLevel(Application.loadedLevel);
 
 
