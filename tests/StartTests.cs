@@ -31,7 +31,7 @@ public class StartTests
     {
         string data = Viewer.NewData();
         Viewer.Start(data);
-        Viewer.Start(data, "http://127.0.0.1:1/");
+        Viewer.WithoutServer(() => Viewer.Start(data));
 
         Assert.Equal(1, Application.loadedLevel);
         Assert.Equal(0, Viewer.Scripts.GetComponent<CatalogActivationSystem>().whichVIP);

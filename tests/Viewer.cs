@@ -15,7 +15,7 @@ public static class Viewer
 {
     public const string Address = "http://127.0.0.1:8642/";
     public static readonly string Downloads = Path.Combine(Path.GetTempPath(), "viewer-downloads-" + Environment.ProcessId);
-    public static readonly DownloadServer Server;
+    public static DownloadServer Server;
     public static readonly MailSink Mail;
     static readonly StringWriter output = new StringWriter();
 
@@ -44,6 +44,14 @@ public static class Viewer
         foreach (string dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories)) Directory.CreateDirectory(dir.Replace(from, to));
         Directory.CreateDirectory(to);
         foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories)) File.Copy(file, file.Replace(from, to));
+    }
+
+    /// <summary>Runs the action with the download server stopped.</summary>
+    public static void WithoutServer(Action action)
+    {
+        Server.Dispose();
+        try { action(); }
+        finally { Server = new DownloadServer(Downloads, 8642); }
     }
 
     /// <summary>What the program printed since the last start.</summary>
@@ -76,4 +84,31 @@ public static class Viewer
     public static T Get<T>(string name) { return Find(name).GetComponent<T>(); }
     public static string TextOf(string name) { return Get<Text>(name).text; }
     public static GameObject Scripts { get { return Find("SCRIPTS"); } }
+}
+
+/// <summary>Catalogue steps that later tests start from.</summary>
+public static class Catalogue
+{
+    /// <summary>A first start that downloads the standard catalogue; the viewer has reloaded with it.</summary>
+    public static string ActivateStandard(string data = null)
+    {
+        data = data ?? Viewer.NewData();
+        Viewer.Start(data);
+        Viewer.Run("call CatalogActivationSystem.StandartModeClick", "call CatalogActivationSystem.DownloadIzin 1");
+        return data;
+    }
+
+    /// <summary>Serves other text for one file of the server's sample content while the action runs.</summary>
+    public static void WithServed(string path, string text, System.Action action)
+    {
+        string file = System.IO.Path.Combine(Viewer.Downloads, path), old = System.IO.File.ReadAllText(file);
+        System.IO.File.WriteAllText(file, text);
+        try { action(); }
+        finally { System.IO.File.WriteAllText(file, old); }
+    }
+
+    public static string[] ActiveNames(string tag)
+    {
+        return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(UnityEngine.GameObject.FindGameObjectsWithTag(tag), g => g.name));
+    }
 }
