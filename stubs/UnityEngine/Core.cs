@@ -116,6 +116,7 @@ namespace UnityEngine
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
             Component c = (Component)Activator.CreateInstance(type, true);
+            Host.InitSerialized(c);
             c.gameObject = this;
             components.Add(c);
             if (!isAsset && activeInHierarchy && c is MonoBehaviour mb) Host.Awake(mb);
