@@ -95,6 +95,7 @@ public static class Catalogue
         data = data ?? Viewer.NewData();
         Viewer.Start(data);
         Viewer.Run("call CatalogActivationSystem.StandartModeClick", "call CatalogActivationSystem.DownloadIzin 1");
+        Host.Wait(1);
         return data;
     }
 
