@@ -101,6 +101,7 @@ public class ObjectProperties : MonoBehaviour
         {
             ObjectProperties properties = objeninKendisi.AddComponent<ObjectProperties>();
             properties.onizlemesi = onizlemesi;
+            properties.objeninIsmi = objeninIsmi;
             properties.markaAdi = markaAdi;
             properties.model = model;
             properties.kodu = kodu;
@@ -321,6 +322,7 @@ public class ObjectProperties : MonoBehaviour
                             ObjectProperties thisOP = objeninKendisi.AddComponent<ObjectProperties>();
 
                             thisOP.onizlemesi = onizlemesi;
+                            thisOP.objeninIsmi = objeninIsmi;
                             thisOP.markaAdi = markaAdi;
                             thisOP.model = model;
                             thisOP.kodu = kodu;
