@@ -62,23 +62,10 @@ namespace Example
 
         static void BuildViewer()
         {
-            // The cameras, the room and the scripts' holders.
+            // The room and the scripts' holders.
             GameObject sceneObjects = Make("SceneObjects", null, false, typeof(TouchControl));
             GameObject startRoom = Make("StartScene", sceneObjects, false);
             startRoom.tag = "Scene";
-            GameObject mainCamera = Make("Main Camera", null, false, typeof(Camera), typeof(TBOrbit), typeof(CameraSync));
-            mainCamera.tag = "MainCamera";
-            GameObject monoCamera = Make("MonoCamera", null, false, typeof(Camera), typeof(TBOrbit));
-            foreach (GameObject camera in new[] { mainCamera, monoCamera })
-            {
-                camera.transform.localRotation = Quaternion.Euler(15, 0, 0);
-                camera.GetComponent<TBOrbit>().target = startRoom.transform;
-                camera.GetComponent<TBOrbit>().IdealDistance = 300;
-            }
-            CameraSync cameraSync = mainCamera.GetComponent<CameraSync>();
-            cameraSync.touchControlScript = sceneObjects.GetComponent<TouchControl>();
-            cameraSync.mainCamera = mainCamera;
-            cameraSync.MonoCamera = monoCamera;
             Make("NotSleep", null, false, typeof(NotSleep));
             UI("PleaseWait", null);
 
@@ -95,9 +82,7 @@ namespace Example
             GameObject canvas = UI("InGameGUI", null);
             gui.InGameGUIGO = palette.InGameGUIGO = canvas;
             gui.touchControlScript = palette.touchControlScript = sceneObjects.GetComponent<TouchControl>();
-            gui.orbitScript = palette.orbitScript = mainCamera.GetComponent<TBOrbit>();
             gui.icerdekiLayerlar = palette.icerdekiLayerlar = dropLayers;
-            gui.monoCamera = monoCamera;
             gui.NoInternetConnection = Panel("NoInternetConnection", canvas, false);
             gui.LoadingPanel = Panel("LoadingPanel", canvas, false);
             UI("Loader", gui.LoadingPanel, typeof(loaderRotate));
@@ -234,6 +219,24 @@ namespace Example
             gesture.points.AddRange(new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(1, 1), new Vector2(0, 1) });
             GameObject gestureOutline = Make("GestureOutline", canvas, true, typeof(Animation));
             gestureOutline.AddComponent<PointCloudGestureRenderer>().GestureTemplate = gesture;
+
+            // The cameras come last, so that the scripts' Update reads the pose of the frame before,
+            // the one a player sees.
+            GameObject mainCamera = Make("Main Camera", null, false, typeof(Camera), typeof(TBOrbit), typeof(CameraSync));
+            mainCamera.tag = "MainCamera";
+            GameObject monoCamera = Make("MonoCamera", null, false, typeof(Camera), typeof(TBOrbit));
+            foreach (GameObject camera in new[] { mainCamera, monoCamera })
+            {
+                camera.transform.localRotation = Quaternion.Euler(15, 0, 0);
+                camera.GetComponent<TBOrbit>().target = startRoom.transform;
+                camera.GetComponent<TBOrbit>().IdealDistance = 300;
+            }
+            CameraSync cameraSync = mainCamera.GetComponent<CameraSync>();
+            cameraSync.touchControlScript = sceneObjects.GetComponent<TouchControl>();
+            cameraSync.mainCamera = mainCamera;
+            cameraSync.MonoCamera = monoCamera;
+            gui.orbitScript = palette.orbitScript = mainCamera.GetComponent<TBOrbit>();
+            gui.monoCamera = monoCamera;
         }
     }
 }

@@ -86,7 +86,7 @@ namespace Example
             if (result != null) Console.WriteLine(result);
         }
 
-        /// <summary>Prints an object's active state, text, active children and where the main camera sees it.</summary>
+        /// <summary>Prints an object's active state, text, active children, material and where the main camera sees it.</summary>
         static void Show(string name)
         {
             GameObject go = Host.FindAny(name);
@@ -95,6 +95,12 @@ namespace Example
             Console.WriteLine(name + ": " + (go.activeSelf ? "active" : "inactive") + (go.activeSelf && !go.activeInHierarchy ? " (under an inactive parent)" : string.Empty) + (text != null ? ", text \"" + text + "\"" : string.Empty));
             string children = string.Join(", ", go.transform.Cast<Transform>().Where(c => c.gameObject.activeSelf).Select(c => c.name));
             if (children.Length > 0) Console.WriteLine("  children: " + children);
+            if (go.GetComponent<Renderer>() != null)
+            {
+                Material material = go.GetComponent<Renderer>().material;
+                Console.WriteLine("  material: texture " + (material.mainTexture != null ? material.mainTexture.name : "none") + ", colour " + material.color +
+                    ", tiling " + material.mainTextureScale + ", offset " + material.mainTextureOffset);
+            }
             if (go.GetComponent<Collider>() != null && Camera.main != null)
             {
                 Vector3 point = Camera.main.WorldToScreenPoint(go.transform.position);
