@@ -113,3 +113,32 @@ public static class Catalogue
         return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(UnityEngine.GameObject.FindGameObjectsWithTag(tag), g => g.name));
     }
 }
+
+/// <summary>Steps of the furniture and fabric jobs that later tests start from.</summary>
+public static class Room
+{
+    /// <summary>The standard catalogue with the armchair placed in the start room.</summary>
+    public static GameObject PlaceArmchair()
+    {
+        Catalogue.ActivateStandard();
+        Viewer.Run("call CatalogActivationSystem.CloseFirstPanel", "click KategoriOturma(Clone)", "click AltKategoriBerjerler(Clone)", "press UrunBerjer(Clone)");
+        return UnityEngine.GameObject.FindWithTag("SceneObject");
+    }
+
+    /// <summary>Opens the fabric list at a category, and a subcategory if one is named.</summary>
+    public static void ShowFabrics(string category, string subCategory = null)
+    {
+        Viewer.Run("call GUIScript.BackCategoryTexture", "call GUIScript.BackCategoryTexture", "click " + category + "(Clone)");
+        if (subCategory != null) Viewer.Run("click " + subCategory + "(Clone)");
+    }
+
+    /// <summary>Where the main camera sees an object, as typed in a tap or release command.</summary>
+    public static string At(UnityEngine.GameObject go)
+    {
+        UnityEngine.Vector3 p = UnityEngine.Camera.main.WorldToScreenPoint(go.transform.position);
+        return p.x.ToString("0", System.Globalization.CultureInfo.InvariantCulture) + " " + p.y.ToString("0", System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    public static UnityEngine.GameObject Part(UnityEngine.GameObject piece, string name) { return piece.transform.Find(name).gameObject; }
+    public static UnityEngine.Material MaterialOf(UnityEngine.GameObject go) { return go.GetComponent<UnityEngine.Renderer>().material; }
+}
