@@ -202,7 +202,11 @@ namespace UnityEngine
                 Vector3 ps = newParent == null ? Vector3.one : newParent.lossyScale;
                 localScale = new Vector3(ps.x == 0 ? 0 : worldScale.x / ps.x, ps.y == 0 ? 0 : worldScale.y / ps.y, ps.z == 0 ? 0 : worldScale.z / ps.z);
             }
-            if (newParent != null && !newParent.gameObject.isAsset && gameObject.isAsset) Host.MoveToScene(gameObject);
+            if (newParent != null && newParent.gameObject.isAsset != gameObject.isAsset)
+            {
+                if (newParent.gameObject.isAsset) Host.MakeAsset(gameObject);
+                else Host.MoveToScene(gameObject);
+            }
             if (gameObject.activeInHierarchy) Host.AwakeHierarchy(gameObject);
         }
 
