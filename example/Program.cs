@@ -52,7 +52,16 @@ namespace Example
                 case "tap": Host.Tap(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0)); break;
                 case "release": Host.Release(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0)); break;
                 case "key": Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); break;
-                case "wait": Host.Wait(float.Parse(words[1])); return;
+                case "wait":
+                    // Frames go at the player's pace here, so that work outside the frames (a mail
+                    // being sent) can finish.
+                    float end = Time.time + float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture);
+                    while (Time.time < end - 0.0001f)
+                    {
+                        Host.Step();
+                        System.Threading.Thread.Sleep((int)(Host.FrameTime * 1000));
+                    }
+                    return;
                 case "show": Show(rest); return;
                 default: Console.WriteLine("Unknown command: " + words[0]); return;
             }
