@@ -142,3 +142,17 @@ public static class Room
     public static UnityEngine.GameObject Part(UnityEngine.GameObject piece, string name) { return piece.transform.Find(name).gameObject; }
     public static UnityEngine.Material MaterialOf(UnityEngine.GameObject go) { return go.GetComponent<UnityEngine.Renderer>().material; }
 }
+
+/// <summary>The mails the sink received.</summary>
+public static class Mails
+{
+    /// <summary>Waits, in real time, for the sink to hold that many mails, and gives the last.</summary>
+    public static MimeKit.MimeMessage WaitFor(int count)
+    {
+        System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
+        while (Count < count && watch.Elapsed.TotalSeconds < 15) System.Threading.Thread.Sleep(50);
+        lock (Viewer.Mail.Mails) return Viewer.Mail.Mails[count - 1];
+    }
+
+    public static int Count { get { lock (Viewer.Mail.Mails) return Viewer.Mail.Mails.Count; } }
+}
