@@ -95,7 +95,7 @@ namespace Example
             if (result != null) Console.WriteLine(result);
         }
 
-        /// <summary>Prints an object's active state, text, active children, material and where the main camera sees it.</summary>
+        /// <summary>Prints an object's active state, text, active children, place, material and where the main camera sees it.</summary>
         static void Show(string name)
         {
             GameObject go = Host.FindAny(name);
@@ -104,6 +104,8 @@ namespace Example
             Console.WriteLine(name + ": " + (go.activeSelf ? "active" : "inactive") + (go.activeSelf && !go.activeInHierarchy ? " (under an inactive parent)" : string.Empty) + (text != null ? ", text \"" + text + "\"" : string.Empty));
             string children = string.Join(", ", go.transform.Cast<Transform>().Where(c => c.gameObject.activeSelf).Select(c => c.name));
             if (children.Length > 0) Console.WriteLine("  children: " + children);
+            if (!(go.transform is RectTransform))
+                Console.WriteLine("  at " + go.transform.position + ", turned " + go.transform.rotation.eulerAngles + ", scale " + go.transform.localScale);
             if (go.GetComponent<Renderer>() != null)
             {
                 Material material = go.GetComponent<Renderer>().material;
