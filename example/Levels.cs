@@ -231,6 +231,8 @@ namespace Example
                 camera.GetComponent<TBOrbit>().target = startRoom.transform;
                 camera.GetComponent<TBOrbit>().IdealDistance = 300;
             }
+            // In AR mode the mono camera's orbit drives the view, and CameraSync copies it to the main camera.
+            mainCamera.GetComponent<TBOrbit>().enabled = !Assets.ObteNixConfiguration.ARMode;
             CameraSync cameraSync = mainCamera.GetComponent<CameraSync>();
             cameraSync.touchControlScript = sceneObjects.GetComponent<TouchControl>();
             cameraSync.mainCamera = mainCamera;
