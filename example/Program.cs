@@ -46,7 +46,7 @@ namespace Example
                     break;
                 case "type":
                     string fieldName = words[1], text = words.Length > 2 ? rest.Substring(fieldName.Length + 1) : string.Empty;
-                    Host.Guard(() => Find(fieldName).GetComponent<InputField>().text = text);
+                    Host.Guard(() => Type(Find(fieldName), text));
                     break;
                 case "call": Host.Guard(() => Call(words[1], words.Length > 2 ? rest.Substring(words[1].Length + 1) : null)); break;
                 case "tap": Host.Tap(new Vector3(float.Parse(words[1]), float.Parse(words[2]), 0)); break;
@@ -71,6 +71,14 @@ namespace Example
         static GameObject Find(string name)
         {
             return Host.FindAny(name) ?? throw new ArgumentException("No object named " + name);
+        }
+
+        /// <summary>Enters a value into a control: an InputField's text, a Slider's value or a Toggle's state.</summary>
+        static void Type(GameObject control, string text)
+        {
+            if (control.GetComponent<Slider>() != null) control.GetComponent<Slider>().value = float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+            else if (control.GetComponent<Toggle>() != null) control.GetComponent<Toggle>().isOn = bool.Parse(text);
+            else control.GetComponent<InputField>().text = text;
         }
 
         /// <summary>Calls a method of a script in the scene, as a button wired in the editor does.</summary>
