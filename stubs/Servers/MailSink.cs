@@ -68,8 +68,10 @@ namespace Servers
 
         void Receive(MimeMessage mail)
         {
-            lock (Mails) Mails.Add(mail);
+            // Printed before it is kept: reading a body moves the stream under it, so two threads
+            // must not read the same mail at once.
             Console.WriteLine("Mail from " + mail.From + " to " + mail.To + "\nSubject: " + mail.Subject + "\n" + (mail.HtmlBody ?? mail.TextBody));
+            lock (Mails) Mails.Add(mail);
         }
 
         public void Dispose() { listener.Stop(); }
