@@ -74,14 +74,15 @@ namespace UnityEngine
             if (activeFlag == value) return;
             activeFlag = value;
             if (value) Host.AwakeHierarchy(this);
-            else foreach (MonoBehaviour b in GetComponentsInChildrenAll<MonoBehaviour>(this)) b.StopAllCoroutines();
+            else foreach (GameObject go in SelfAndDescendants()) foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>()) b.StopAllCoroutines();
         }
 
-        internal static IEnumerable<T> GetComponentsInChildrenAll<T>(GameObject root)
+        /// <summary>This object and every object under it, active or not.</summary>
+        internal List<GameObject> SelfAndDescendants()
         {
-            foreach (Component c in root.components) if (c is T t) yield return t;
-            foreach (Transform child in root.transform.children.ToList())
-                foreach (T t in GetComponentsInChildrenAll<T>(child.gameObject)) yield return t;
+            List<GameObject> all = new List<GameObject> { this };
+            for (int i = 0; i < all.Count; i++) all.AddRange(all[i].transform.children.Select(c => c.gameObject));
+            return all;
         }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
