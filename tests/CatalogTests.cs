@@ -112,6 +112,7 @@ public class CatalogTests
         Viewer.Run("type CatalogNumberInput 1234", "call CatalogActivationSystem.CatalogNumberInputClick");
         Assert.Equal("4 MB", Viewer.TextOf("DownloadSizeText"));
         Viewer.Run("call CatalogActivationSystem.DownloadIzin 1");
+        Host.Wait(1);
         Assert.Equal("1234", PlayerPrefs.GetString("katalogNumaram"));
         Assert.Equal(new[] { "KategoriOzelKumas(Clone)" }, Catalogue.ActiveNames("CategoryItemTexture"));
 

@@ -269,13 +269,14 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    /// <summary>A running coroutine: a stack of iterators and what the top one waits for.</summary>
+    /// <summary>A running coroutine: a stack of iterators and what the top one waits for; it resumes in a later frame.</summary>
     public sealed class Coroutine : YieldInstruction
     {
         readonly MonoBehaviour owner;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object waitingFor;
         float waitUntil;
+        int yieldedFrame;
         internal bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
@@ -284,6 +285,7 @@ namespace UnityEngine
         {
             get
             {
+                if (Host.Frame <= yieldedFrame) return false;
                 if (waitingFor is WaitForSeconds) return Time.time >= waitUntil;
                 if (waitingFor is WWW www) return www.isDone;
                 if (waitingFor is Coroutine c) return c.done;
@@ -303,6 +305,7 @@ namespace UnityEngine
                 object current = top.Current;
                 if (current is IEnumerator nested) { stack.Push(nested); continue; }
                 waitingFor = current;
+                yieldedFrame = Host.Frame;
                 if (current is WaitForSeconds w) waitUntil = Time.time + w.seconds;
                 return;
             }
