@@ -25,7 +25,6 @@ namespace Example
             return go;
         }
         static GameObject UI(string name, GameObject parent, params Type[] components) { return Make(name, parent, true, components); }
-        static GameObject Off(GameObject go) { go.SetActive(false); return go; }
         static T Widget<T>(string name, GameObject parent) where T : Component { return UI(name, parent, typeof(T)).GetComponent<T>(); }
         static Text Label(string name, GameObject parent) { return UI(name, parent, typeof(Text)).GetComponent<Text>(); }
         static InputField Field(string name, GameObject parent) { return UI(name, parent, typeof(InputField)).GetComponent<InputField>(); }

@@ -55,12 +55,7 @@ namespace Example
                 case "wait":
                     // Frames go at the player's pace here, so that work outside the frames (a mail
                     // being sent) can finish.
-                    float end = Time.time + float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture);
-                    while (Time.time < end - 0.0001f)
-                    {
-                        Host.Step();
-                        System.Threading.Thread.Sleep((int)(Host.FrameTime * 1000));
-                    }
+                    Host.Wait(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture), true);
                     return;
                 case "show": Show(rest); return;
                 default: Console.WriteLine("Unknown command: " + words[0]); return;
