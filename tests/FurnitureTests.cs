@@ -7,19 +7,12 @@ public class FurnitureTests
 {
     static TouchControl Touch { get { return Viewer.Get<TouchControl>("SceneObjects"); } }
 
-    /// <summary>The standard catalogue, with the armchair's item shown in the furniture list.</summary>
-    static void StartAtArmchair()
-    {
-        Catalogue.ActivateStandard();
-        Viewer.Run("call CatalogActivationSystem.CloseFirstPanel", "click KategoriOturma(Clone)", "click AltKategoriBerjerler(Clone)");
-    }
-
     static GameObject[] Placed { get { return GameObject.FindGameObjectsWithTag("SceneObject"); } }
 
     [Fact]
     public void DetailPanelShowsThePieceAndItsLinks()
     {
-        StartAtArmchair();
+        Room.ShowArmchairItem();
         Animator animator = Viewer.Get<Animator>("ObjectsDetailPanel");
         Viewer.Run("click UrunBerjer(Clone)");
         Assert.True(animator.enabled);
@@ -42,7 +35,7 @@ public class FurnitureTests
     [Fact]
     public void PressingAnItemPlacesThePieceInTheRoom()
     {
-        StartAtArmchair();
+        Room.ShowArmchairItem();
         Host.Guard(() => Viewer.Find("UrunBerjer(Clone)").GetComponentInChildren<UnityEngine.EventSystems.EventTrigger>().delegates[0].callback.Invoke(null));
         Assert.True(Viewer.Find("LoadingPanel").activeSelf);
         Host.Step(2);
@@ -64,7 +57,7 @@ public class FurnitureTests
     [Fact]
     public void PiecesGoUnderChildOneOfABuiltRoomAndKeepTheirScaleOutsideAR()
     {
-        StartAtArmchair();
+        Room.ShowArmchairItem();
         Viewer.Run("type KOdaxIF 400", "type KOdayIF 400", "call ScaleChange.CreateKRoom");
         Assets.ObteNixConfiguration.ARMode = false;
         try { Viewer.Run("press UrunBerjer(Clone)"); }
@@ -77,7 +70,7 @@ public class FurnitureTests
     [Fact]
     public void AnAddressTheServerLacksShowsNoConnectionForThreeSeconds()
     {
-        StartAtArmchair();
+        Room.ShowArmchairItem();
         Viewer.Get<ObjectProperties>("UrunBerjer(Clone)").urunSayfaURL = Viewer.Address + "mobilya/yok.unity3d";
         Viewer.Run("press UrunBerjer(Clone)");
         Assert.True(Viewer.Find("NoInternetConnection").activeSelf);
@@ -92,7 +85,7 @@ public class FurnitureTests
     [Fact]
     public void SelectedPieceTurnsAndIsDeleted()
     {
-        StartAtArmchair();
+        Room.ShowArmchairItem();
         Viewer.Run("call GUIScript.Rotate90 0");
         Viewer.Run("press UrunBerjer(Clone)", "tap 640 360");
         GameObject piece = Touch.selectedObject;
@@ -147,7 +140,7 @@ public class FurnitureTests
     [Fact]
     public void CamerasAndSmallBehavioursFollowTheirRules()
     {
-        StartAtArmchair();
+        Room.ShowArmchairItem();
         Transform mono = Viewer.Find("MonoCamera").transform;
         Assert.Equal(mono.localPosition.ToString(), Camera.main.transform.localPosition.ToString());
         Assert.Equal(mono.localEulerAngles.x, Camera.main.transform.rotation.eulerAngles.x, 2);

@@ -117,11 +117,18 @@ public static class Catalogue
 /// <summary>Steps of the furniture and fabric jobs that later tests start from.</summary>
 public static class Room
 {
-    /// <summary>The standard catalogue with the armchair placed in the start room.</summary>
-    public static GameObject PlaceArmchair()
+    /// <summary>The standard catalogue, with the armchair's item shown in the furniture list.</summary>
+    public static void ShowArmchairItem()
     {
         Catalogue.ActivateStandard();
-        Viewer.Run("call CatalogActivationSystem.CloseFirstPanel", "click KategoriOturma(Clone)", "click AltKategoriBerjerler(Clone)", "press UrunBerjer(Clone)");
+        Viewer.Run("call CatalogActivationSystem.CloseFirstPanel", "click KategoriOturma(Clone)", "click AltKategoriBerjerler(Clone)");
+    }
+
+    /// <summary>The standard catalogue with the armchair placed in the start room.</summary>
+    public static UnityEngine.GameObject PlaceArmchair()
+    {
+        ShowArmchairItem();
+        Viewer.Run("press UrunBerjer(Clone)");
         return UnityEngine.GameObject.FindWithTag("SceneObject");
     }
 
