@@ -66,7 +66,12 @@ public class FabricTests
         Host.Tap(new Vector3(100, 100, 0));
         Assert.True(Vector3.Distance(before, new Vector3(100, 100, 0)) > Vector3.Distance(preview.transform.position, new Vector3(100, 100, 0)));
 
+        TBOrbit orbit = Camera.main.GetComponent<TBOrbit>();
+        Assert.False(orbit.allowPinchZoom || orbit.allowPanning);
         Viewer.Run("release " + Room.At(arm));
+        Assert.Equal(80, orbit.yawSensitivity);
+        Assert.Equal(80, orbit.pitchSensitivity);
+        Assert.True(orbit.allowPinchZoom && orbit.allowPanning);
         Material material = Room.MaterialOf(arm);
         Assert.Equal("KumasA", material.mainTexture.name);
         Assert.Equal(new Color32(150, 150, 150, 255).ToString(), ((Color32)material.color).ToString());
@@ -84,6 +89,9 @@ public class FabricTests
         Room.ShowFabrics("KategoriPerdelik");
         Viewer.Run("press KumasD(Clone)", "release " + Room.At(Room.Part(piece, "Sirt")));
         Assert.Equal("MobilyaDoku", Room.MaterialOf(Room.Part(piece, "Sirt")).mainTexture.name);
+        Viewer.Run("release " + Room.At(Room.Part(piece, "Oturak")));
+        Assert.Equal("MobilyaDoku", Room.MaterialOf(Room.Part(piece, "Oturak")).mainTexture.name);
+        Assert.Equal(0, Debug.ExceptionCount);
         Viewer.Run("press KumasC(Clone)", "release " + Room.At(Room.Part(piece, "Sirt")));
         Assert.Equal("KumasC", Room.MaterialOf(Room.Part(piece, "Sirt")).mainTexture.name);
         AssertScale(40, 40, Room.MaterialOf(Room.Part(piece, "Sirt")));

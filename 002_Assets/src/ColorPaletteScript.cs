@@ -10,6 +10,8 @@ public class ColorPaletteScript : MonoBehaviour {
 
     public TouchControl touchControlScript;
     public TBOrbit orbitScript;
+    private float orbitYawSensitivity, orbitPitchSensitivity;
+    private bool orbitAllowPinchZoom, orbitAllowPanning;
     private GameObject InstantiatedPreviewImg;
 
     public GameObject InGameGUIGO;
@@ -32,8 +34,11 @@ public class ColorPaletteScript : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        
-        
+        // The orbit input as set up, given back at each release after ClickTexture froze it.
+        orbitYawSensitivity = orbitScript.yawSensitivity;
+        orbitPitchSensitivity = orbitScript.pitchSensitivity;
+        orbitAllowPinchZoom = orbitScript.allowPinchZoom;
+        orbitAllowPanning = orbitScript.allowPanning;
     }
 
     public void GetColorFromWheel()
@@ -83,7 +88,7 @@ public class ColorPaletteScript : MonoBehaviour {
         }
 
         // Releasing the button ends any drag: recolour a hit renderer, clear the carried swatch,
-        // destroy every preview and restart the array.
+        // give the camera its input back, destroy every preview and restart the array.
         if (Input.GetMouseButtonUp(0))
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -108,6 +113,10 @@ public class ColorPaletteScript : MonoBehaviour {
             }
 
             touchControlScript.enabled = true;
+            orbitScript.yawSensitivity = orbitYawSensitivity;
+            orbitScript.pitchSensitivity = orbitPitchSensitivity;
+            orbitScript.allowPinchZoom = orbitAllowPinchZoom;
+            orbitScript.allowPanning = orbitAllowPanning;
 
             for (int i = 0; i < InstantiatedPreviewImgArray.Length; i++)
             {

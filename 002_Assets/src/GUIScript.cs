@@ -28,6 +28,11 @@ public class GUIScript : MonoBehaviour {
     {
         Destroy(GameObject.Find("PleaseWait"));
         PlayerPrefs.SetInt("girisYaptimMi", 1);
+        // The orbit input as set up, given back at each release after ClickTexture froze it.
+        orbitYawSensitivity = orbitScript.yawSensitivity;
+        orbitPitchSensitivity = orbitScript.pitchSensitivity;
+        orbitAllowPinchZoom = orbitScript.allowPinchZoom;
+        orbitAllowPanning = orbitScript.allowPanning;
     }
 
     // Update is called once per frame
@@ -58,9 +63,8 @@ public class GUIScript : MonoBehaviour {
                 // the catalog original.
                 if (hit.collider.gameObject.layer == 11)
                 {
-                    // The carried material and the selection are cleared only when the fabric is
-                    // allowed on this layer. A drop of a disallowed fabric leaves them set until a
-                    // later release.
+                    // The fabric is applied only when it is allowed on this layer; a disallowed
+                    // one is dropped with the rest of the drag below.
                     if (selectedTextureGO != null && hit.collider.gameObject.GetComponentInParent<ObjectProperties>().kumasAtilabilir_KumasIsımleri.Contains(selectedTextureGO.name.Replace("(Clone)", string.Empty)))
                     {
                         if (tasiyici != null && selectedTextureGO != null)
@@ -216,9 +220,17 @@ public class GUIScript : MonoBehaviour {
                 tasiyici = null;
                 selectedTextureGO = null;
             }
-            // Touch control was turned off in ClickTexture for the drag. It is turned back on at
-            // every release, whether or not anything was hit.
+            // Every release ends the drag, so a fabric refused by a layer is not carried to a later
+            // release.
+            tasiyici = null;
+            selectedTextureGO = null;
+            // Touch control and the orbit input were turned off in ClickTexture for the drag. They
+            // are turned back on at every release, whether or not anything was hit.
             touchControlScript.enabled = true;
+            orbitScript.yawSensitivity = orbitYawSensitivity;
+            orbitScript.pitchSensitivity = orbitPitchSensitivity;
+            orbitScript.allowPinchZoom = orbitAllowPinchZoom;
+            orbitScript.allowPanning = orbitAllowPanning;
             // Every preview created since the last release is destroyed, and the slot counter goes
             // back to 0 so the next drag starts filling from the first slot.
             for (int i = 0; i < InstantiatedPreviewImgArray.Length; i++)
@@ -349,6 +361,8 @@ public class GUIScript : MonoBehaviour {
 
     public TouchControl touchControlScript;
     public TBOrbit orbitScript;
+    float orbitYawSensitivity, orbitPitchSensitivity;
+    bool orbitAllowPinchZoom, orbitAllowPanning;
     Material tasiyici;
     public LayerMask icerdekiLayerlar;
 
