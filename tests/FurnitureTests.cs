@@ -52,6 +52,24 @@ public class FurnitureTests
 
         Viewer.Run("press UrunBerjer(Clone)");
         Assert.Equal(2, Placed.Length);
+        Assert.Equal(0, Debug.ExceptionCount);
+    }
+
+    [Fact]
+    public void ABundleWithFabricItemsPlacesThePieceOnce()
+    {
+        string file = System.IO.Path.Combine(Viewer.Downloads, "mobilya", "sehpa.unity3d");
+        Newtonsoft.Json.Linq.JObject bundle = Newtonsoft.Json.Linq.JObject.Parse(System.IO.File.ReadAllText(file));
+        ((Newtonsoft.Json.Linq.JArray)bundle["gameObjects"]).Add(new Newtonsoft.Json.Linq.JObject { ["name"] = "KumasSehpa", ["tag"] = "ContentItemTexture" });
+        Catalogue.WithServed("mobilya/sehpa.unity3d", bundle.ToString(), () =>
+        {
+            Catalogue.ActivateStandard();
+            Viewer.Run("click KategoriMasalar(Clone)");
+            Viewer.Get<ObjectProperties>("UrunSehpa(Clone)").textureContentGO = Viewer.Find("TextureContent");
+            Viewer.Run("press UrunSehpa(Clone)");
+        });
+        Assert.Equal("Sehpa(Clone)", Placed.Single().name);
+        Assert.Equal("TextureContent", Viewer.Find("KumasSehpa(Clone)").transform.parent.name);
     }
 
     [Fact]

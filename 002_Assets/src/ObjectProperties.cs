@@ -276,12 +276,13 @@ public class ObjectProperties : MonoBehaviour
             if (www.error != null)
             {
                 GameObject.Find("SCRIPTS").GetComponent<GUIScript>().LoadingPanel.SetActive(false);
-                // An error containing "already" places the object and then carries on reading the
-                // bundle. Any other error shows NoInternetConnection for 3 seconds and ends the
-                // coroutine.
+                // An error containing "already" places the object again and ends the coroutine,
+                // since there is no bundle to read. Any other error shows NoInternetConnection for
+                // 3 seconds and ends the coroutine.
                 if (www.error.Contains("already"))
                 {
                     InstantiateObject(this);
+                    yield break;
                 }
                 else
                 {
@@ -354,10 +355,9 @@ public class ObjectProperties : MonoBehaviour
                             thisOP.kumasAtilabilir8_KumasIsımleri = kumasAtilabilir8_KumasIsımleri;
                             thisOP.kumasAtilabilir9_KumasIsımleri = kumasAtilabilir9_KumasIsımleri;
                         }
+                        // Only the scene object is placed; the texture items above join the list.
+                        InstantiateObject(this);
                     }
-                    // Runs once for every tagged asset, each time placing the current
-                    // objeninKendisi.
-                    InstantiateObject(this);
                 }
             }
             GameObject.Find("SCRIPTS").GetComponent<GUIScript>().NoInternetConnection.SetActive(false);
