@@ -100,18 +100,21 @@ public class MailTests
         Assert.False(Viewer.Find("OfferWarningPanel").activeSelf);
 
         FurnishForAQuote();
-        Viewer.Run("click InfoTexturesInObjectButton");
+        Viewer.Run("click InfoTexturesInObjectButton", "click InfoTexturesInObjectButton");
         Assert.True(Viewer.Find("OfferPanel").activeSelf);
         GameObject[] rows = Viewer.Find("OfferedObjectsContent").transform.Cast<Transform>().Select(t => t.gameObject).ToArray();
         Assert.Equal(new[] { "BR-01", "MS-02" }, rows.Select(r => Cell(r, "OfferObjectNameText")));
+        Assert.Equal(-30, rows[0].GetComponent<RectTransform>().anchoredPosition.y);
         Assert.Equal(new[] { "Mobilya", "Berjer M1", "Berjer açıklaması", "3", "2500 TL", "7500 TL" },
             new[] { "OfferObjectMarkaText", "OfferObjectModelText", "OfferObjectAciklamaText", "OfferObjectCountText", "OfferPriceText", "OfferCountyPriceText" }.Select(c => Cell(rows[0], c)));
         Assert.Equal("1", Cell(rows[1], "OfferObjectCountText"));
         Assert.Equal("8700 TL", Viewer.TextOf("OfferTotalPriceText"));
 
         Viewer.Run("call OfferSystem.ExportOffer");
-        Assert.Contains("\"objeninIsmi\":\"Berjer\",\"markaAdi\":\"Mobilya\",\"model\":\"Berjer M1\",\"aciklamasi\":\"Berjer açıklaması\",\"birimFiyat\":2500.0,\"renkKodlari\":[\"KD-101\"]", Viewer.Output);
-        Assert.Contains("\"objeninIsmi\":\"BR-01\"", Viewer.Output);
+        Newtonsoft.Json.Linq.JArray export = Newtonsoft.Json.Linq.JArray.Parse(Viewer.Output.Split('\n').Last(line => line.StartsWith("[")));
+        Assert.Equal(new[] { "Berjer", "Masa" }, export.Select(entry => (string)entry["objeninIsmi"]));
+        Assert.Equal("{\"objeninIsmi\":\"Berjer\",\"markaAdi\":\"Mobilya\",\"model\":\"Berjer M1\",\"aciklamasi\":\"Berjer açıklaması\",\"birimFiyat\":2500.0,\"renkKodlari\":[\"KD-101\"],\"adet\":3,\"tutar\":7500.0}",
+            export[0].ToString(Newtonsoft.Json.Formatting.None));
 
         Viewer.Run("click InfoTexturesInObjectButton", "call OfferSystem.CloseOfferPanel");
         Assert.False(Viewer.Find("OfferPanel").activeSelf);
@@ -138,6 +141,16 @@ public class MailTests
         Assert.Equal("Fiyat Teklifi", mail.Subject);
         foreach (string part in new[] { "Ali Veli", "T-17", "Ayşe Yılmaz", "5551234", "Salon takımı", "<td>BR-01</td>", "<td>7500</td>", "<td>MS-02</td>", "8700 TL" })
             Assert.Contains(part, mail.HtmlBody);
+    }
+
+    [Fact]
+    public void MailSettingsKeepEveryCopyAddressAndTheCredentialChoice()
+    {
+        MailTemplate template = new MailTemplate { fromAddress = "katalog@viewer.local", to = "ayse@example.com", cc = "ali@example.com;", bcc = "veli@example.com;;can@example.com" };
+        System.Net.Mail.MailMessage message = template.getMailMessage();
+        Assert.Equal(new[] { "ali@example.com" }, message.CC.Select(address => address.Address));
+        Assert.Equal(new[] { "veli@example.com", "can@example.com" }, message.Bcc.Select(address => address.Address));
+        Assert.True(new SMTPServer { host = "127.0.0.1", port = 2525, useDefaultCredentials = true }.getSmtpClient().UseDefaultCredentials);
     }
 
     [Fact]

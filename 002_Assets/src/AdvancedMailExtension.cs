@@ -138,7 +138,7 @@ public static class AdvancedMailExtension
             {
                 Debug.Log(token + " Send canceled.");
             }
-            if (e.Error != null)
+            else if (e.Error != null)
             {
                 Debug.Log(token + " " + e.Error.ToString());
             }

@@ -206,7 +206,7 @@ public class MailTemplate
 		{
 			if (_cc.Contains(";"))
 			{
-				string[] ccAddresses = _cc.Split(new char[] { ';' });
+				string[] ccAddresses = _cc.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string address in ccAddresses)
                 {
                     mailMessage.CC.Add(new MailAddress(address));
@@ -222,7 +222,7 @@ public class MailTemplate
 		{
 			if (_bcc.Contains(";"))
 			{
-				string[] bccAddresses = _bcc.Split(new char[] { ';' });
+				string[] bccAddresses = _bcc.Split(new char[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string address in bccAddresses)
                 {
                     mailMessage.Bcc.Add(new MailAddress(address));

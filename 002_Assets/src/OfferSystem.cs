@@ -81,6 +81,8 @@ public class OfferSystem : MonoBehaviour {
 		}
 		else
 		{
+			// The rows and lists of an earlier press are dropped first, as closing the panel does.
+			CloseOfferPanel();
 			OpenOfferPanel();
 		}
 
@@ -165,12 +167,16 @@ public class OfferSystem : MonoBehaviour {
 	/// </summary>
 	public void ExportOffer()
 	{
-
+		// The rows ShowOffer built give each entry its quantity and amount; the entries replace them.
+		List<Offer> teklifSatirlari = new List<Offer>(offerList);
+		offerList.Clear();
 
 		foreach(GameObject sahnedekiObje in offerSceneObjectList)
 		{
 			ObjectProperties objeProperties = sahnedekiObje.GetComponent<ObjectProperties>();
 			Offer offer = new Offer();
+			offer.adet = teklifSatirlari[offerSceneObjectList.IndexOf(sahnedekiObje)].adet;
+			offer.tutar = teklifSatirlari[offerSceneObjectList.IndexOf(sahnedekiObje)].tutar;
 
 			offer.aciklamasi = objeProperties.aciklamasi;
 			offer.birimFiyat = objeProperties.birimFiyat;
@@ -234,8 +240,7 @@ public class OfferSystem : MonoBehaviour {
 
 		
 		
-		// offerList still holds the rows from ShowOffer, so they are serialised together with the
-		// entries added here.
+		// offerList holds only the entries added here, one per quoted name.
 		var json = JsonConvert.SerializeObject(offerList);
 		
 		Debug.Log(json);
@@ -261,6 +266,8 @@ public class OfferSystem : MonoBehaviour {
 			// loop runs.
 			for(int i=0;i<GameObject.Find("OfferedObjectsContent").transform.childCount;i++)
 			{
+				// Hidden at once, so rows built again in this frame take the first places.
+				GameObject.Find("OfferedObjectsContent").transform.GetChild(i).gameObject.SetActive(false);
 				Destroy(GameObject.Find("OfferedObjectsContent").transform.GetChild(i).gameObject);
 			}
 		}

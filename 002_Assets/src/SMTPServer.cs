@@ -175,7 +175,7 @@ public class SMTPServer
 		{
 			Port = _port,
 			UseDefaultCredentials = _useDefaultCredentials,
-            Credentials = new System.Net.NetworkCredential(_user, _pass),
+            Credentials = _useDefaultCredentials ? System.Net.CredentialCache.DefaultNetworkCredentials : new System.Net.NetworkCredential(_user, _pass),
             EnableSsl = _enableSSL,
 			Timeout = _timeout
 		};
