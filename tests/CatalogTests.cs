@@ -53,6 +53,26 @@ public class CatalogTests
     }
 
     [Fact]
+    public void ARebuildOfflineWithoutTheCacheStillOpensTheViewer()
+    {
+        string data = Catalogue.ActivateStandard();
+        for (int mode = 1; mode <= 2; mode++)
+        {
+            Assert.Equal(mode, PlayerPrefs.GetInt("katalogAktiveEdildiMi"));
+            foreach (string file in Directory.GetFiles(Path.Combine(data, "cache"))) File.Delete(file);
+            Viewer.WithoutServer(() => Viewer.Start(data));
+            Assert.False(Viewer.Find("FirstLoadingPanel").activeSelf);
+            Assert.True(System.texturesButton.enabled && System.objectsButton.enabled && System.scenesButton.enabled);
+            Assert.Equal(0, Debug.ExceptionCount);
+
+            Viewer.Start(data);
+            Viewer.Run("call CatalogActivationSystem.OpenFirstPanel", "call CatalogActivationSystem.CatalogModeClick",
+                "type CatalogNumberInput 1234", "call CatalogActivationSystem.CatalogNumberInputClick", "call CatalogActivationSystem.DownloadIzin 1");
+            Host.Wait(1);
+        }
+    }
+
+    [Fact]
     public void NoServerOrAnEmptyListAsksToCheckTheConnection()
     {
         Viewer.WithoutServer(() =>
@@ -109,6 +129,12 @@ public class CatalogTests
         Assert.True(Viewer.Find("ChectCatalogText").activeSelf);
         Assert.False(Viewer.Find("AreYouSureToDownloadPanel").activeSelf);
 
+        Viewer.Run("type CatalogNumberInput 1234", "call CatalogActivationSystem.CatalogNumberInputClick");
+        Assert.Equal("4 MB", Viewer.TextOf("DownloadSizeText"));
+        Viewer.Run("call CatalogActivationSystem.DownloadIzin 0", "call CatalogActivationSystem.CatalogModeClick",
+            "type CatalogNumberInput 999", "call CatalogActivationSystem.CatalogNumberInputClick");
+        Assert.True(Viewer.Find("CatalogEntryPanel").activeSelf);
+        Assert.NotEqual("999", PlayerPrefs.GetString("katalogNumaram"));
         Viewer.Run("type CatalogNumberInput 1234", "call CatalogActivationSystem.CatalogNumberInputClick");
         Assert.Equal("4 MB", Viewer.TextOf("DownloadSizeText"));
         Viewer.Run("call CatalogActivationSystem.DownloadIzin 1");

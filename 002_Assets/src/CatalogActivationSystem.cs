@@ -256,10 +256,11 @@ public class CatalogActivationSystem : MonoBehaviour {
         {
             varolanKatalogSilinecekText.SetActive(false);
         }
+        // The coroutine started below only runs up to its first yield here, so the flag is cleared
+        // first and an earlier lookup's result is never taken for this number; the lookup closes
+        // the panel for a valid number, and the download stores it.
+        catalogNumberIsTrue = false;
         StartCoroutine(CalcTotalDownSizeCatalog(Assets.ObteNixConfiguration.DOWNLOAD_LOCATION + catalogNumberInput.text + "/katalog.txt"));
-        // The coroutine started above only runs up to its first yield here, so catalogNumberIsTrue
-        // still holds the result of the previous lookup; a correct number is usually stored only
-        // on a second press.
         if (catalogNumberIsTrue)
         {
             PlayerPrefs.SetString("katalogNumaram", catalogNumberInput.text);
@@ -617,10 +618,13 @@ public class CatalogActivationSystem : MonoBehaviour {
 
                 yield return www;
 
-                // Unlike the download path, a failure here throws, ending the coroutine with the
-                // loading panel still shown.
+                // A package that cannot be had is skipped, so the rest still loads and the loading
+                // panel closes.
                 if (www.error != null)
-                    throw new Exception("WWW download had an error:" + www.error);
+                {
+                    Debug.Log("WWW download had an error:" + www.error);
+                    continue;
+                }
 
                 AssetBundle bundle = www.assetBundle;
                 GameObject[] bundles = bundle.LoadAllAssets<GameObject>();
@@ -1045,11 +1049,10 @@ public class CatalogActivationSystem : MonoBehaviour {
 
                 yield return www;
 
-                // Here a failed package ends the rebuild silently with the loading panel still
-                // shown and the buttons disabled.
+                // As in StandartModeCache, a failed package is skipped and the rest still loads.
                 if (www.error != null)
                 {
-                    yield break;
+                    continue;
                 }
 
                 AssetBundle bundle = www.assetBundle;

@@ -18,7 +18,7 @@ public class SubCategoryProperties : MonoBehaviour {
 	void Start () {
         // Category and subcategory scripts show this item only while this flag is true.
         isActiveMine = true;
-        if (AltKategorininIsmi != null)
+        if (AltKategorininResmi != null)
         {
 	        transform.GetComponentInChildren<RawImage>().texture = AltKategorininResmi;
         }
