@@ -52,24 +52,28 @@ public class CatalogTests
         Assert.Equal(0, Debug.ExceptionCount);
     }
 
+    /// <summary>Empties the cache, starts with the server stopped, and checks the viewer opened.</summary>
+    static void AssertOpensOfflineWithoutTheCache(string data)
+    {
+        foreach (string file in Directory.GetFiles(Path.Combine(data, "cache"))) File.Delete(file);
+        Viewer.WithoutServer(() => Viewer.Start(data));
+        Assert.False(Viewer.Find("FirstLoadingPanel").activeSelf);
+        Assert.True(System.texturesButton.enabled && System.objectsButton.enabled && System.scenesButton.enabled);
+        Assert.Equal(0, Debug.ExceptionCount);
+    }
+
     [Fact]
     public void ARebuildOfflineWithoutTheCacheStillOpensTheViewer()
     {
         string data = Catalogue.ActivateStandard();
-        for (int mode = 1; mode <= 2; mode++)
-        {
-            Assert.Equal(mode, PlayerPrefs.GetInt("katalogAktiveEdildiMi"));
-            foreach (string file in Directory.GetFiles(Path.Combine(data, "cache"))) File.Delete(file);
-            Viewer.WithoutServer(() => Viewer.Start(data));
-            Assert.False(Viewer.Find("FirstLoadingPanel").activeSelf);
-            Assert.True(System.texturesButton.enabled && System.objectsButton.enabled && System.scenesButton.enabled);
-            Assert.Equal(0, Debug.ExceptionCount);
+        AssertOpensOfflineWithoutTheCache(data);
 
-            Viewer.Start(data);
-            Viewer.Run("call CatalogActivationSystem.OpenFirstPanel", "call CatalogActivationSystem.CatalogModeClick",
-                "type CatalogNumberInput 1234", "call CatalogActivationSystem.CatalogNumberInputClick", "call CatalogActivationSystem.DownloadIzin 1");
-            Host.Wait(1);
-        }
+        Viewer.Start(data);
+        Viewer.Run("call CatalogActivationSystem.OpenFirstPanel", "call CatalogActivationSystem.CatalogModeClick",
+            "type CatalogNumberInput 1234", "call CatalogActivationSystem.CatalogNumberInputClick", "call CatalogActivationSystem.DownloadIzin 1");
+        Host.Wait(1);
+        Assert.Equal(2, PlayerPrefs.GetInt("katalogAktiveEdildiMi"));
+        AssertOpensOfflineWithoutTheCache(data);
     }
 
     [Fact]

@@ -175,8 +175,9 @@ public class OfferSystem : MonoBehaviour {
 		{
 			ObjectProperties objeProperties = sahnedekiObje.GetComponent<ObjectProperties>();
 			Offer offer = new Offer();
-			offer.adet = teklifSatirlari[offerSceneObjectList.IndexOf(sahnedekiObje)].adet;
-			offer.tutar = teklifSatirlari[offerSceneObjectList.IndexOf(sahnedekiObje)].tutar;
+			Offer teklifSatiri = teklifSatirlari[offerSceneObjectList.IndexOf(sahnedekiObje)];
+			offer.adet = teklifSatiri.adet;
+			offer.tutar = teklifSatiri.tutar;
 
 			offer.aciklamasi = objeProperties.aciklamasi;
 			offer.birimFiyat = objeProperties.birimFiyat;
