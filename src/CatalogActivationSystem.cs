@@ -56,7 +56,7 @@ public class CatalogActivationSystem : MonoBehaviour {
             }
         }
 
-        print("asdqwdasfqwfasfasf" + PlayerPrefs.GetInt("katalogAktiveEdildiMi"));
+        print("katalogAktiveEdildiMi: " + PlayerPrefs.GetInt("katalogAktiveEdildiMi"));
         // katalogAktiveEdildiMi: 0 (or unset) means nothing is activated yet, 1 means the standard
         // catalogue, 2 means a numbered catalogue.
         if (PlayerPrefs.GetInt("katalogAktiveEdildiMi") == 0)
@@ -450,7 +450,7 @@ public class CatalogActivationSystem : MonoBehaviour {
                     progressPanel.SetActive(false);
                     firstStartPanel.SetActive(true);
                     SunucuHatasiText.SetActive(true) ;
-                    Debug.Log("qqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqqq");
+                    Debug.Log("Standart package download failed.");
                     yield break;
                 }
 

@@ -132,7 +132,7 @@ public class ColorPaletteScript : MonoBehaviour {
 
 
 
-    public void ClickTexture(RawImage textIndex)
+    public void ClickTexture(RawImage colorItem)
     {
         touchControlScript.enabled = false;
 
@@ -143,7 +143,7 @@ public class ColorPaletteScript : MonoBehaviour {
         orbitScript.allowPinchZoom = false;
         orbitScript.allowPanning = false;
 
-        tasiyici = textIndex;
+        tasiyici = colorItem;
         
     }
 

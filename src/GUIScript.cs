@@ -562,14 +562,14 @@ public class GUIScript : MonoBehaviour {
     /// Starts a drag. Touch control and orbit input are frozen so the finger moves the fabric and
     /// not the camera. The material is stored for the drop.
     /// </summary>
-    public void ClickTexture(Material textIndex)
+    public void ClickTexture(Material material)
     {
         touchControlScript.enabled = false;
         orbitScript.yawSensitivity = 0;
         orbitScript.pitchSensitivity = 0;
         orbitScript.allowPinchZoom = false;
         orbitScript.allowPanning = false;
-        tasiyici = textIndex;
+        tasiyici = material;
     }
 
     GameObject selectedTextureGO;

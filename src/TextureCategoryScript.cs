@@ -13,7 +13,7 @@ public class TextureCategoryScript : MonoBehaviour {
 	GameObject[] subCategoryItemsTexture; 
 	GameObject[] categoryItemsTexture;
 
-    Text texturenavigationText;
+    Text textureNavigationText;
 	// Use this for initialization
     void Awake()
     {
@@ -44,7 +44,7 @@ public class TextureCategoryScript : MonoBehaviour {
 	/// </summary>
 	public void OpenTextureItems()
 	{
-        texturenavigationText = GameObject.Find("TextureNavigationText").GetComponent<Text>();
+        textureNavigationText = GameObject.Find("TextureNavigationText").GetComponent<Text>();
 		categoryItemsTexture = GameObject.Find ("SCRIPTS").GetComponent<CatalogActivationSystem> ().categoryItemsTexture; 
 		contentItemsTexture = GameObject.Find ("SCRIPTS").GetComponent<CatalogActivationSystem> ().contentItemsTexture; 
 		subCategoryItemsTexture = GameObject.Find ("SCRIPTS").GetComponent<CatalogActivationSystem> ().subCategoryItemsTexture; 
@@ -62,7 +62,7 @@ public class TextureCategoryScript : MonoBehaviour {
             // isActiveMine is false.
             if(contentItemsTexture[i].GetComponent<TextureProperties>().enAltKategorisi == this.GetComponentInChildren<Text>().text)
             {
-                texturenavigationText.text = contentItemsTexture[i].GetComponent<TextureProperties>().enAltKategorisi;
+                textureNavigationText.text = contentItemsTexture[i].GetComponent<TextureProperties>().enAltKategorisi;
             }
 
 		}
@@ -90,7 +90,7 @@ public class TextureCategoryScript : MonoBehaviour {
 	/// </summary>
 	public void OpenSubCategories()
 	{
-        texturenavigationText = GameObject.Find("TextureNavigationText").GetComponent<Text>();
+        textureNavigationText = GameObject.Find("TextureNavigationText").GetComponent<Text>();
 		categoryItemsTexture = GameObject.Find ("SCRIPTS").GetComponent<CatalogActivationSystem> ().categoryItemsTexture; 
 		contentItemsTexture = GameObject.Find ("SCRIPTS").GetComponent<CatalogActivationSystem> ().contentItemsTexture; 
 		subCategoryItemsTexture = GameObject.Find ("SCRIPTS").GetComponent<CatalogActivationSystem> ().subCategoryItemsTexture; 
@@ -108,7 +108,7 @@ public class TextureCategoryScript : MonoBehaviour {
 
             if(subCategoryItemsTexture[i].GetComponent<SubCategoryProperties>().hangiKategoriyeAit == this.GetComponentInChildren<Text>().text)
             {
-                texturenavigationText.text = subCategoryItemsTexture[i].GetComponent<SubCategoryProperties>().hangiKategoriyeAit;
+                textureNavigationText.text = subCategoryItemsTexture[i].GetComponent<SubCategoryProperties>().hangiKategoriyeAit;
             }
 		}
 		
