@@ -156,11 +156,10 @@ public static class AdvancedMailExtension
     /// <returns>An SMTPServer instance.</returns>
     private static SMTPServer getServer(string name, bool debugMode)
     {
-        SMTPServer server = new SMTPServer();
         // The path is the name plus ".smtp": "Office" loads the Resources asset "Office.smtp",
         // whose bytes must hold a serialized SMTPServer.
         TextAsset smtpServerData = Resources.Load(name + ".smtp") as TextAsset;
-        server = (SMTPServer)ByteArrayToObject(smtpServerData.bytes);
+        SMTPServer server = (SMTPServer)ByteArrayToObject(smtpServerData.bytes);
         if (debugMode)
             Debug.Log("Got server");
         return server;
@@ -173,10 +172,9 @@ public static class AdvancedMailExtension
     /// <returns>An MailTemplate instance.</returns>
     public static MailTemplate getTemplate(string name, bool debugMode)
     {
-        MailTemplate template = new MailTemplate();
         // The path is the name plus ".mail", and the bytes must hold a serialized MailTemplate.
         TextAsset templateData = Resources.Load(name + ".mail") as TextAsset;
-        template = (MailTemplate)ByteArrayToObject(templateData.bytes);
+        MailTemplate template = (MailTemplate)ByteArrayToObject(templateData.bytes);
         if (debugMode)
             Debug.Log("Got template");
         return template;

@@ -29,16 +29,12 @@ public class CameraSync : MonoBehaviour {
 
         if (mainCamera != null && MonoCamera != null)
         {
-            Quaternion quaternion = mainCamera.transform.localRotation;
-            quaternion.Set(MonoCamera.transform.localRotation.x, MonoCamera.transform.localRotation.y, MonoCamera.transform.localRotation.z, MonoCamera.transform.localRotation.w);
-
-
             // Local Euler angles are written as world rotation, so the two cameras match only
             // while mainCamera's parent is unrotated.
-            mainCamera.transform.rotation = Quaternion.Euler(MonoCamera.transform.localEulerAngles.x, MonoCamera.transform.localEulerAngles.y, MonoCamera.transform.localEulerAngles.z);
+            mainCamera.transform.rotation = Quaternion.Euler(MonoCamera.transform.localEulerAngles);
 
            
-            mainCamera.transform.localPosition = new Vector3(MonoCamera.transform.localPosition.x, MonoCamera.transform.localPosition.y, MonoCamera.transform.localPosition.z);
+            mainCamera.transform.localPosition = MonoCamera.transform.localPosition;
         }
     }
 

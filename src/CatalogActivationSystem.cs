@@ -380,7 +380,7 @@ public class CatalogActivationSystem : MonoBehaviour {
 
             if (katalogdaGuncellemeVar != 1)
             {
-                downloadSizeText.text = ((totalDownloadSize - localFileSizeTotal)).ToString() + " MB";
+                downloadSizeText.text = (totalDownloadSize - localFileSizeTotal).ToString() + " MB";
                 updateinfotext.text = "Katalog İndirilecek. Emin Misiniz ?";
             }
             else if (katalogdaGuncellemeVar == 1)
@@ -558,16 +558,16 @@ public class CatalogActivationSystem : MonoBehaviour {
         // Resetting the count before ResizeIt makes each scroll area size itself for an empty
         // selection.
         GameObject.FindWithTag("SceneContentContainer").GetComponent<ResizeScrollRectContent>().activeItemCountInContent = 0;
-        GameObject.FindWithTag("SceneContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt(); ;
+        GameObject.FindWithTag("SceneContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt();
 
 
         GameObject.FindWithTag("TextureContentContainer").GetComponent<ResizeScrollRectContent>().activeItemCountInContent = 0;
-        GameObject.FindWithTag("TextureContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt(); ;
+        GameObject.FindWithTag("TextureContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt();
         texturesNavigationText.text = "Kumaş Kategorileri";
 
         
         GameObject.FindWithTag("ObjectContentContainer").GetComponent<ResizeScrollRectContent>().activeItemCountInContent = 0;
-        GameObject.FindWithTag("ObjectContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt(); ;
+        GameObject.FindWithTag("ObjectContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt();
         objectNavigationText.text = "Obje Kategorileri";
 		PlayerPrefs.SetInt("katalogAktiveEdildiMi", 1);
 		PlayerPrefs.SetString ("katalogNumaram", "Standart Katalog");
@@ -713,16 +713,16 @@ public class CatalogActivationSystem : MonoBehaviour {
         //Scene Content Bilgileri Alma
         sceneItems = GameObject.FindGameObjectsWithTag("ContentItemScene");
         GameObject.FindWithTag("SceneContentContainer").GetComponent<ResizeScrollRectContent>().activeItemCountInContent = 0;
-        GameObject.FindWithTag("SceneContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt(); ;
+        GameObject.FindWithTag("SceneContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt();
 
 
         GameObject.FindWithTag("TextureContentContainer").GetComponent<ResizeScrollRectContent>().activeItemCountInContent = 0;
-        GameObject.FindWithTag("TextureContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt(); ;
+        GameObject.FindWithTag("TextureContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt();
         texturesNavigationText.text = "Kumaş Kategorileri";
 
         
         GameObject.FindWithTag("ObjectContentContainer").GetComponent<ResizeScrollRectContent>().activeItemCountInContent = 0;
-        GameObject.FindWithTag("ObjectContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt(); ;
+        GameObject.FindWithTag("ObjectContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt();
         objectNavigationText.text = "Obje Kategorileri";
         PlayerPrefs.SetInt("katalogAktiveEdildiMi",1);
 
@@ -822,7 +822,7 @@ public class CatalogActivationSystem : MonoBehaviour {
 
                 if (katalogdaGuncellemeVar != 2)
                 {
-                    downloadSizeText.text = ((totalDownloadSize - localFileSizeTotal)).ToString() + " MB";
+                    downloadSizeText.text = (totalDownloadSize - localFileSizeTotal).ToString() + " MB";
                     updateinfotext.text = "Katalog İndirilecek. Emin Misiniz ?";
                 }
                 else if (katalogdaGuncellemeVar == 2)
@@ -991,16 +991,16 @@ public class CatalogActivationSystem : MonoBehaviour {
         //Scene Content Bilgileri Alma
         sceneItems = GameObject.FindGameObjectsWithTag("ContentItemScene");
         GameObject.FindWithTag("SceneContentContainer").GetComponent<ResizeScrollRectContent>().activeItemCountInContent = 0;
-        GameObject.FindWithTag("SceneContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt(); ;
+        GameObject.FindWithTag("SceneContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt();
 
 
         GameObject.FindWithTag("TextureContentContainer").GetComponent<ResizeScrollRectContent>().activeItemCountInContent = 0;
-        GameObject.FindWithTag("TextureContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt(); ;
+        GameObject.FindWithTag("TextureContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt();
         texturesNavigationText.text = "Kumaş Kategorileri";
 
 
         GameObject.FindWithTag("ObjectContentContainer").GetComponent<ResizeScrollRectContent>().activeItemCountInContent = 0;
-        GameObject.FindWithTag("ObjectContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt(); ;
+        GameObject.FindWithTag("ObjectContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt();
         objectNavigationText.text = "Obje Kategorileri";
         PlayerPrefs.SetInt("katalogAktiveEdildiMi", 2);
         // The number the bundles came from is stored: the stored one for an update, the typed one
@@ -1142,16 +1142,16 @@ public class CatalogActivationSystem : MonoBehaviour {
         //Scene Content Bilgileri Alma
         sceneItems = GameObject.FindGameObjectsWithTag("ContentItemScene");
         GameObject.FindWithTag("SceneContentContainer").GetComponent<ResizeScrollRectContent>().activeItemCountInContent = 0;
-        GameObject.FindWithTag("SceneContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt(); ;
+        GameObject.FindWithTag("SceneContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt();
 
 
         GameObject.FindWithTag("TextureContentContainer").GetComponent<ResizeScrollRectContent>().activeItemCountInContent = 0;
-        GameObject.FindWithTag("TextureContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt(); ;
+        GameObject.FindWithTag("TextureContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt();
         texturesNavigationText.text = "Kumaş Kategorileri";
 
 
         GameObject.FindWithTag("ObjectContentContainer").GetComponent<ResizeScrollRectContent>().activeItemCountInContent = 0;
-        GameObject.FindWithTag("ObjectContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt(); ;
+        GameObject.FindWithTag("ObjectContentContainer").GetComponent<ResizeScrollRectContent>().ResizeIt();
         objectNavigationText.text = "Obje Kategorileri";
         PlayerPrefs.SetInt("katalogAktiveEdildiMi", 2);
 

@@ -350,9 +350,9 @@ public class GUIScript : MonoBehaviour {
 
         // Destroy is deferred to the end of the frame, so childCount does not shrink during this
         // loop and every child is reached.
-        for (int i = 0; i < objectTexturesPanel.transform.FindChild("ScrollRect").transform.FindChild("SelectedObjectTexturesContent").transform.childCount; i++)
+        for (int i = 0; i < objectTexturesPanel.transform.FindChild("ScrollRect").FindChild("SelectedObjectTexturesContent").childCount; i++)
         {
-            Destroy(objectTexturesPanel.transform.FindChild("ScrollRect").transform.FindChild("SelectedObjectTexturesContent").transform.GetChild(i).gameObject);
+            Destroy(objectTexturesPanel.transform.FindChild("ScrollRect").FindChild("SelectedObjectTexturesContent").GetChild(i).gameObject);
         }
 
         // The list of fabrics applied to objects is emptied together with the panel's items.

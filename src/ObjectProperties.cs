@@ -372,7 +372,7 @@ public class ObjectProperties : MonoBehaviour
     public void InstantiateObject(ObjectProperties objProperty)
     {
         GameObject thisGO = objProperty.objeninKendisi;
-        GameObject newGO = (GameObject)Instantiate(thisGO, new Vector3(0, 0, 0), thisGO.transform.rotation);
+        GameObject newGO = (GameObject)Instantiate(thisGO, Vector3.zero, thisGO.transform.rotation);
         if (GameObject.FindWithTag("Scene").name == "KOda(Clone)" || GameObject.FindWithTag("Scene").name == "LOda(Clone)")
         {
             newGO.transform.parent = GameObject.FindWithTag("Scene").transform.GetChild(1);
@@ -383,7 +383,7 @@ public class ObjectProperties : MonoBehaviour
         }
         // Assigning parent keeps the world position, so the local position is reset to put the
         // copy at the parent's origin.
-        newGO.transform.localPosition = new Vector3(0, 0, 0);
+        newGO.transform.localPosition = Vector3.zero;
         if (Assets.ObteNixConfiguration.ARMode)
         {
             // This adds rather than multiplies: scale 1 becomes 101, and 0.5 becomes 100.5.

@@ -89,7 +89,7 @@ public class TexturesOnMyObjectScript : MonoBehaviour {
 					if((objeRenderlari[rendererIndex].material.mainTexture != null) && 
 						(kumaslar[i].GetComponent<TextureProperties>().kumas.name == objeRenderlari[rendererIndex].material.mainTexture.name ))
 					{
-                        GameObject detailItem = Instantiate(textureDetailItem) as GameObject;
+                        GameObject detailItem = Instantiate(textureDetailItem);
                         detailItem.transform.SetParent(GameObject.Find("SelectedObjectTexturesContent").transform,false);
 
                         detailItem.transform.FindChild("TexturePreviewRawImg").GetComponent<RawImage>().texture = kumaslar[i].GetComponent<TextureProperties>().kumas;
