@@ -52,13 +52,12 @@ public class TextureProperties : MonoBehaviour {
 
             // Adds a second entry on the same trigger; both run on pointer down, download first,
             // then preview.
-            EventTrigger trigger2 = this.GetComponentInChildren<EventTrigger>();
             EventTrigger.Entry entry2 = new EventTrigger.Entry();
             
             entry2.eventID = EventTriggerType.PointerDown;
             entry2.callback.AddListener( ( eventData2 ) => { GameObject.Find("SCRIPTS").GetComponent<GUIScript>().TexturePreview(this.gameObject); } );
 
-            trigger2.delegates.Add( entry2 );
+            trigger.delegates.Add( entry2 );
 			this.GetComponentInChildren<RawImage>().texture = kumas;
 		}
 	}

@@ -114,7 +114,7 @@ public static class Catalogue
     }
 }
 
-/// <summary>Steps of the furniture and fabric jobs that later tests start from.</summary>
+/// <summary>Steps of placing furniture and carrying fabrics that later tests start from.</summary>
 public static class Room
 {
     /// <summary>The standard catalogue, with the armchair's item shown in the furniture list.</summary>
